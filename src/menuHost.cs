@@ -71,6 +71,7 @@ public class menuHost : MonoBehaviour
         PlayerPrefs.SetInt("player reached room 3 checkpoint", 0);
         PlayerPrefs.SetInt("player has blowtorch", 0);
         PlayerPrefs.SetInt("blowtorch disabled", 0);
+        PlayerPrefs.SetInt("player entering first time", 1);
     }
 
     /// <summary>

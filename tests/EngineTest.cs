@@ -22,11 +22,13 @@ public abstract class EngineTest
     }
 
     /// <summary>
-    /// Turns the camera toward the target and presses E there.
+    /// Turns the player toward the target (MouseLook keeps the camera level) and presses E.
     /// </summary>
     protected static void PressEAt(GameObject target)
     {
         Transform camera = GameObject.Find("Main Camera").transform;
+        Vector3 way = target.transform.position - camera.position;
+        GameObject.Find("player").transform.rotation = Quaternion.LookRotation(new Vector3(way.x, 0, way.z));
         camera.LookAt(target.transform.position);
         Tap(KeyCode.E);
     }
@@ -38,5 +40,45 @@ public abstract class EngineTest
         GameObject made = Scenes.Make(name, parent, x, y, z);
         made.AddComponent<BoxCollider>().isTrigger = trigger;
         return made;
+    }
+
+    /// <summary>
+    /// A door with its nine children in the order doorManager and doorBreach read them: two
+    /// buttons, two halves (each holding its reinforced overlay), the navmesh obstacle, the door
+    /// speaker, the loose halves, the breach speaker and the line blocker. It faces -z.
+    /// </summary>
+    protected static doorManager Door(string name, float x, float z, bool open = true, bool breach = false)
+    {
+        GameObject door = Scenes.Make(name, null, x, 1.8f, z);
+        Box(name + " button 1", -1.5f, 0, -0.5f, false, door);
+        Box(name + " button 2", 1.5f, 0, -0.5f, false, door);
+        for (int i = 1; i <= 2; i++)
+        {
+            Scenes.Make("reinforced", Scenes.Make("frame", Scenes.Make(name + " half " + i, door)));
+        }
+        GameObject obstacle = Scenes.Make(name + " obstacle", door);
+        obstacle.AddComponent<UnityEngine.AI.NavMeshObstacle>().size = new Vector3(2, 3, 0.5f);
+        Scenes.Speaker(name + " speaker", door);
+        GameObject loose = Scenes.Make("loose halves", door);
+        for (int i = 1; i <= 2; i++)
+        {
+            GameObject half = Scenes.Make(name + " loose half " + i, loose);
+            half.AddComponent<Rigidbody>().isKinematic = true;
+            half.SetActive(false);
+        }
+        Scenes.Speaker(name + " breach speaker", door);
+        Box(name + " line blocker", 0, 0, 0, false, door).GetComponent<BoxCollider>().size = new Vector3(2, 3, 0.2f);
+
+        doorManager manager = door.AddComponent<doorManager>();
+        manager.doors_open = open;
+        manager.playerCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
+        manager.keyCardIndexScript = GameObject.Find("keycards")?.GetComponent<keycardIndex>() ?? Scenes.Make("keycards").AddComponent<keycardIndex>();
+        manager.speaker_standalone = Scenes.Speaker(name + " button speaker");
+        manager.sound_open = new AudioClip { name = "open" };
+        manager.sound_close = new AudioClip { name = "close" };
+        manager.sound_button = new AudioClip { name = "click" };
+        manager.sound_keycardswipe = new AudioClip { name = "swipe" };
+        door.AddComponent<doorBreach>().doorBreachEnabled = breach;
+        return manager;
     }
 }
