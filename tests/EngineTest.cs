@@ -33,6 +33,32 @@ public abstract class EngineTest
         Tap(KeyCode.E);
     }
 
+    /// <summary>
+    /// The player's "headCheck" trigger, above the controller, on the layer rays pass through.
+    /// </summary>
+    protected static GameObject Head(GameObject player)
+    {
+        GameObject head = Box("headCheck", 0, 2.3f, 0, true, player);
+        head.layer = 2;
+        return head;
+    }
+
+    /// <summary>
+    /// A trigger zone the head enters when the player stands at x, z; its mesh is hidden at Start.
+    /// </summary>
+    protected static GameObject Zone(string name, float x, float z)
+    {
+        GameObject zone = Box(name, x, 2.3f, z, true);
+        zone.AddComponent<MeshRenderer>();
+        return zone;
+    }
+
+    protected static void WalkTo(GameObject player, float x, float z)
+    {
+        player.transform.position = new Vector3(x, 0, z);
+        Host.Step();
+    }
+
     protected static int Count(string text) => System.Linq.Enumerable.Count(Host.Log, line => line.Contains(text));
 
     protected static GameObject Box(string name, float x, float y, float z, bool trigger = false, GameObject parent = null)

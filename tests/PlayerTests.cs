@@ -76,7 +76,7 @@ public class PlayerTests : EngineTest
 
     crouching Crouching(out GameObject head)
     {
-        head = Box("headCheck", 0, 2.3f, 0, true, player);
+        head = Head(player);
         crouching crouch = player.AddComponent<crouching>();
         crouch.controller = player.GetComponent<CharacterController>();
         crouch.headCheckScript = head.AddComponent<headCheck>();
