@@ -7,11 +7,19 @@ using Xunit;
 /// <summary>
 /// Every test starts from a reset engine: no objects, time 0, no input, no saved values.
 /// </summary>
-public abstract class EngineTest
+public abstract class EngineTest : System.IDisposable
 {
     protected EngineTest()
     {
         Host.Reset();
+    }
+
+    /// <summary>
+    /// No script threw while the test ran.
+    /// </summary>
+    public void Dispose()
+    {
+        Assert.Equal(0, Count("exception in"));
     }
 
     protected static void Tap(KeyCode key)
@@ -83,7 +91,7 @@ public abstract class EngineTest
             Scenes.Make("reinforced", Scenes.Make("frame", Scenes.Make(name + " half " + i, door)));
         }
         GameObject obstacle = Scenes.Make(name + " obstacle", door);
-        obstacle.AddComponent<UnityEngine.AI.NavMeshObstacle>().size = new Vector3(2, 3, 0.5f);
+        obstacle.AddComponent<UnityEngine.AI.NavMeshObstacle>().size = new Vector3(2, 4, 0.5f);
         Scenes.Speaker(name + " speaker", door);
         GameObject loose = Scenes.Make("loose halves", door);
         for (int i = 1; i <= 2; i++)
@@ -93,7 +101,7 @@ public abstract class EngineTest
             half.SetActive(false);
         }
         Scenes.Speaker(name + " breach speaker", door);
-        Box(name + " line blocker", 0, 0, 0, false, door).GetComponent<BoxCollider>().size = new Vector3(2, 3, 0.2f);
+        Box(name + " line blocker", 0, 0, 0, false, door).GetComponent<BoxCollider>().size = new Vector3(2, 4, 0.2f);
 
         doorManager manager = door.AddComponent<doorManager>();
         manager.doors_open = open;
@@ -106,5 +114,59 @@ public abstract class EngineTest
         manager.sound_keycardswipe = new AudioClip { name = "swipe" };
         door.AddComponent<doorBreach>().doorBreachEnabled = breach;
         return manager;
+    }
+
+    /// <summary>
+    /// The creature at (0, 0, 20) with its agent, scream and head, the player at (0, 0, -20) with
+    /// its reach changer, a disabled level manager holding the room, the death script, and the
+    /// creature's cone: a fixed trigger around the origin.
+    /// </summary>
+    protected static alienHost Creature(int room)
+    {
+        GameObject player = Scenes.Player();
+        player.transform.position = new Vector3(0, 0, -20);
+        GameObject reach = Box("reach changer", 0, 1, 0, true, player);
+        (reach.layer, reach.tag) = (2, "reach changer");
+        reach.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        reach.AddComponent<reachChanger>();
+        levelManager level = Scenes.Make("level manager").AddComponent<levelManager>();
+        level.enabled = false;
+        level.activeRoom = room;
+
+        death dying = Scenes.Make("death").AddComponent<death>();
+        (dying.player, dying.levelManagerScript) = (player, level);
+        dying.alienImage = Scenes.Make("scare image");
+        dying.deathScreen = Scenes.Make("death screen");
+        dying.alienImage.SetActive(false);
+        dying.deathScreen.SetActive(false);
+        dying.speaker_deathblip = Scenes.Speaker("death blip");
+        dying.speaker_deathbackground = Scenes.Speaker("death background");
+        dying.deathLocation = Scenes.Make("death location", null, 100, 0, 100).transform;
+
+        GameObject body = Scenes.Make("alien", null, 0, 0, 20);
+        alienHost alien = body.AddComponent<alienHost>();
+        alien.alien = body.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        alien.alienAnimator = body.AddComponent<Animator>();
+        (alien.levelManagerScript, alien.deathScript, alien.player, alien.waypointPlayer) = (level, dying, player, player.transform);
+        alien.killRadiusChangerScript = reach.GetComponent<reachChanger>();
+        alien.playerMovementScript = player.GetComponent<PlayerMovement>();
+        alien.speaker_scream = Scenes.Speaker("scream", body);
+        alien.linecasttransmitter = Scenes.Make("eyes", body, 0, 1.5f, 0);
+        alien.alienHeadTrue = Scenes.Make("head", body, 0, 2, 0);
+        alien.alienHeadPuller = Scenes.Make("head puller", body);
+        alien.alienHeadPuller_snap = Scenes.Make("head snap", body);
+        alien.waypointTrue = Scenes.Make("alien waypoint");
+        alien.idleWaypoints_active = new[] { Scenes.Make("w1", null, 20, 0, 20).transform, Scenes.Make("w2", null, -20, 0, 20).transform, Scenes.Make("w3", null, 0, 0, 35).transform };
+        (alien.speed_idle, alien.speed_chase, alien.speed_killingplayer) = (2, 5, 8);
+        (alien.killRadius_default, alien.killRadius_hidearea, alien.killRadius_doornavmesh) = (1.5f, 0.5f, 3);
+        (alien.hearingRadius, alien.evasionCountdown, alien.distanceRangeTrigger) = (8, 3, 1);
+        Box("alien collider", 0, 1, 0, false, body).layer = 2;
+
+        GameObject cone = Box("alien cone", 0, 1, 0, true);
+        cone.GetComponent<BoxCollider>().size = new Vector3(8, 4, 8);
+        cone.layer = 2;
+        alien.lineofsightScript = cone.AddComponent<lineofsight>();
+        alien.lineofsightScript.player = player;
+        return alien;
     }
 }
