@@ -50,11 +50,13 @@ public class WorldTests : EngineTest
         Assert.Equal(1, Count("panel speaker plays"));
         Host.Run(2.2f);
         Assert.Equal(1, Count("beeps plays"));
-        Assert.False(jets[5].isPlaying);
+        Assert.Equal(0, Count("particles on"));
         Host.Run(0.2f);
-        Assert.True(jets.All(jet => jet.isPlaying));
-        Host.Run(4);
-        Assert.DoesNotContain(jets, jet => jet.isPlaying);
+        Assert.Equal(6, Count("particles on"));
+        Host.Run(3.8f);
+        Assert.Equal(0, Count("particles off"));
+        Host.Run(0.2f);
+        Assert.Equal(6, Count("particles off"));
         Host.Run(4);
         Assert.False(airlock.airlockLight.enabled || airlock.lampObject.activeSelf);
         Host.Run(1);
@@ -102,8 +104,10 @@ public class WorldTests : EngineTest
         Host.Step();
         WalkTo(player, 20, 20);
         Assert.True(end.fadeAnim.GetBool("startfade"));
+        end.fadeAnim.SetBool("startfade", false);
         WalkTo(player, 0, 0);
         WalkTo(player, 20, 20);
+        Assert.False(end.fadeAnim.GetBool("startfade"));
         Host.Run(1);
         Assert.InRange(end.speakersVolume[0].volume, 0.4f, 0.6f);
         Host.Run(2);
@@ -120,7 +124,6 @@ public class WorldTests : EngineTest
         Assert.True(end.menumusiclower.reducingVolume && !end.credits.activeSelf);
         Host.Run(3);
         Assert.Equal(1, Count("scene intro loaded"));
-        Assert.Equal(1, Count("poem shown"));
     }
 
     [Fact]

@@ -157,7 +157,7 @@ namespace UnityEngine
         /// <summary>
         /// A float from min to max, both included.
         /// </summary>
-        public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + (float)(source.Next(0, int.MaxValue) / (double)(int.MaxValue - 1)) * (max - min);
     }
 
     public struct Color

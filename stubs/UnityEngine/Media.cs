@@ -73,7 +73,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        bool isPlaying;
 
         public void Play()
         {
