@@ -113,7 +113,7 @@ namespace UnityEngine
             hitInfo = default;
             Vector3 dir = direction.normalized;
             float nearest = maxDistance;
-            foreach (Collider c in Engine.Colliders())
+            foreach (Collider c in Engine.Live<Collider>())
             {
                 if (c.gameObject.layer == 2 || c.Contains(origin))
                 {
