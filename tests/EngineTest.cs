@@ -67,6 +67,11 @@ public abstract class EngineTest : System.IDisposable
         Host.Step();
     }
 
+    /// <summary>
+    /// The one "keycards" index the doors and cards share.
+    /// </summary>
+    protected static keycardIndex Keycards() => GameObject.Find("keycards")?.GetComponent<keycardIndex>() ?? Scenes.Make("keycards").AddComponent<keycardIndex>();
+
     protected static int Count(string text) => System.Linq.Enumerable.Count(Host.Log, line => line.Contains(text));
 
     protected static GameObject Box(string name, float x, float y, float z, bool trigger = false, GameObject parent = null)
@@ -106,7 +111,7 @@ public abstract class EngineTest : System.IDisposable
         doorManager manager = door.AddComponent<doorManager>();
         manager.doors_open = open;
         manager.playerCamera = GameObject.Find("Main Camera")?.GetComponent<Camera>();
-        manager.keyCardIndexScript = GameObject.Find("keycards")?.GetComponent<keycardIndex>() ?? Scenes.Make("keycards").AddComponent<keycardIndex>();
+        manager.keyCardIndexScript = Keycards();
         manager.speaker_standalone = Scenes.Speaker(name + " button speaker");
         manager.sound_open = new AudioClip { name = "open" };
         manager.sound_close = new AudioClip { name = "close" };

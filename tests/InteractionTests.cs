@@ -104,7 +104,7 @@ public class InteractionTests : EngineTest
         Box(name + " grab", 0, 0, 0, false, card);
         keycard script = card.AddComponent<keycard>();
         script.keycardNumber = number;
-        script.keycardIndexScript = GameObject.Find("keycards")?.GetComponent<keycardIndex>() ?? Scenes.Make("keycards").AddComponent<keycardIndex>();
+        script.keycardIndexScript = Keycards();
         script.playerCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
         script.grabDistance = 3;
         script.speaker_standalone = Scenes.Speaker(name + " speaker");

@@ -105,7 +105,7 @@ public class RoomTests : EngineTest
         alien.gameObject.SetActive(false);
         linearManager chain = Scenes.Make("room chain").AddComponent<linearManager>();
         (chain.alienScript, chain.levelManagerScript) = (alien, level);
-        chain.keycardScript = Scenes.Make("keycards").AddComponent<keycardIndex>();
+        chain.keycardScript = Keycards();
         void Set(string field, object value) => typeof(linearManager).GetField(field)?.SetValue(chain, value);
         doorManager[] doors = new doorManager[6];
         for (int r = 0; r <= 5; r++)

@@ -37,8 +37,6 @@ namespace UnityEngine
             t = Mathf.Clamp(t, 0, 1);
             return a + (b - a) * t;
         }
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Quaternion
@@ -152,7 +150,7 @@ namespace UnityEngine
         /// <summary>
         /// An int from min up to, but not including, max.
         /// </summary>
-        public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
+        public static int Range(int min, int max) => source.Next(min, max);
 
         /// <summary>
         /// A float from min to max, both included.

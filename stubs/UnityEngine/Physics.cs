@@ -60,12 +60,12 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
         Impulse
     }
 
     /// <summary>
-    /// A body of mass 1: when not kinematic it moves by its velocity and, with gravity, falls.
+    /// A body of mass 1: when not kinematic it moves by its velocity and, with gravity, falls. The
+    /// scripts only push with impulses, which add straight to the velocities.
     /// </summary>
     public class Rigidbody : Component
     {
@@ -76,12 +76,12 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
+            velocity += force;
         }
 
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
-            angularVelocity += mode == ForceMode.Impulse ? torque : torque * Time.deltaTime;
+            angularVelocity += torque;
         }
 
         internal void Step(float dt)
