@@ -33,7 +33,7 @@ public class enterTrigger_collision : MonoBehaviour
                 room3_doorScript.doorCombination = 342054023;
             }
             levelManagerScript.alienEntered = true;
-            gameObject.GetComponent<enterTrigger_collision>().enabled = false;
+            gameObject.SetActive(false);
         }
     }
 }

@@ -91,6 +91,9 @@ public class RoomTests : EngineTest
             {
                 Host.Run(6);
                 Assert.True(alien.idling && !alien.alienGoingToFirstDestination);
+                WalkTo(alien.player, 60, 50);
+                WalkTo(alien.player, 60, 60);
+                Assert.False(alien.alienGoingToFirstDestination);
             }
         }
     }
