@@ -352,6 +352,7 @@ public class alienHost : MonoBehaviour
             chasingplayer = true;
             idling = false;
             this.alienGoingToLastKnownPosition = false;
+            evasion_fs = false;
             if (levelManagerScript.activeRoom == 1)
             {
                 speaker_scream.minDistance = 1f;

@@ -65,6 +65,11 @@ public class CreatureTests : EngineTest
             Host.Step();
             Assert.True(alien.chasingplayer);
             Assert.Equal(room == 2, alien.alienGoingToLastKnownPosition);
+            WalkTo(Player, 0, 0);
+            WalkTo(Player, -40, -40);
+            Host.Step();
+            WalkTo(Player, -40, -60);
+            Assert.Equal(room == 2 ? new Vector3(-40, 0, -40) : Player.transform.position, alien.alien.destination);
             Host.Run(2);
             Assert.True(alien.chasingplayer);
             Host.Run(3);
