@@ -24,6 +24,7 @@ public class blowtorchDisabler : MonoBehaviour
                 if (flashlightScript.flashlightOn)
                 {
                     flashlightScript.flashlightShutdown();
+                    flashlightScript.flashlightOn = false;
                     PlayerPrefs.SetInt("blowtorch disabled", 1);
                     // The popup only appears when the light was on, and it shows 2 s later.
                     StartCoroutine(popup());

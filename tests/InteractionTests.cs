@@ -154,9 +154,12 @@ public class InteractionTests : EngineTest
         light.flashlightAnimator = light.gameObject.AddComponent<Animator>();
         light.speaker_flashlight = Scenes.Speaker("flame");
         light.speaker_standalone = torch.speaker_standalone;
+        light.sound_flashlightshutdown = new AudioClip { name = "off" };
         (light.flashlightRange_value1, light.flashlightRange_value2, light.flickerDelay) = (4, 6, 0.1f);
         blowtorchDisabler disabler = Zone("disabler", 10, 10).AddComponent<blowtorchDisabler>();
         (disabler.flashlightManager, disabler.flashlightScript, disabler.monologueScript, disabler.popupText) = (torch, light, lines, "It died.");
+        blowtorchDisabler second = Zone("second disabler", 20, 10).AddComponent<blowtorchDisabler>();
+        (second.flashlightManager, second.flashlightScript, second.monologueScript, second.popupText) = (torch, light, lines, "Out again.");
         GameObject blowtorch = Box("blowtorch", 0, 1.8f, 2);
         Host.Step();
 
@@ -190,6 +193,10 @@ public class InteractionTests : EngineTest
         Assert.Equal("It died.", Text("monologue").text);
         Tap(KeyCode.F);
         Assert.False(light.flashlightAnimator.GetBool("flashlightTurnedOn"));
+        WalkTo(player, 20, 10);
+        Host.Run(2.1f);
+        Assert.Equal(2, Count("torch speaker plays off once"));
+        Assert.Equal(0, Count("Out again."));
     }
 
     [Fact]
