@@ -185,7 +185,7 @@ public class alienHost : MonoBehaviour
                 // upper bound, so every index is valid.
                 waypointIndex = Random.Range(0, idleWaypoints_active.Length);
                 this.alien.destination = idleWaypoints_active[waypointIndex].position;
-                justStartedIdling = false;
+                justStartedChasingIdling = false;
             }
             // distanceToWaypoint is computed at the end of Update, so this uses the previous
             // frame's value.

@@ -21,10 +21,10 @@ public class coreSwitchManager : MonoBehaviour
             switch3.switchUp = true;
             switch4.switchUp = true;
            
-            PlayerPrefs.SetInt("switch1_up",0);
-            PlayerPrefs.SetInt("switch2_up",0);
-            PlayerPrefs.SetInt("switch3_up",0);
-            PlayerPrefs.SetInt("switch4_up",0);
+            PlayerPrefs.SetInt("switch1_up",1);
+            PlayerPrefs.SetInt("switch2_up",1);
+            PlayerPrefs.SetInt("switch3_up",1);
+            PlayerPrefs.SetInt("switch4_up",1);
             
             // Cleared so later loads restore saved switch states instead.
             PlayerPrefs.SetInt("player entering first time", 0);

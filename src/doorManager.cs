@@ -181,7 +181,7 @@ public class doorManager : MonoBehaviour
                             doors_moving = true;
 
                             door1_startpos = door1.transform.localPosition;
-                            door2_startpos = door2.transform.localPosition;
+                            door2_startpos = -door2.transform.localPosition;
 
                             door1_endpos = new Vector3(0, 0.0063F, 0);
                             door2_endpos = new Vector3(0, 0.0063F, 0);
@@ -223,7 +223,7 @@ public class doorManager : MonoBehaviour
                         doors_moving = true;
 
                         door1_startpos = door1.transform.localPosition;
-                        door2_startpos = door2.transform.localPosition;
+                        door2_startpos = -door2.transform.localPosition;
 
                         door1_endpos = new Vector3(0, 0.0063F, 0);
                         door2_endpos = new Vector3(0, 0.0063F, 0);

@@ -11,9 +11,11 @@ public class firstAudioEnabler : MonoBehaviour
         // Uses the same "active level" key that levelManager reads as its room index.
         if(PlayerPrefs.GetInt("active level") == 1){
             source.playOnAwake = true;
+            source.Play();
         }
         else{
             source.playOnAwake = false;
+            source.Stop();
         }
     }
 }

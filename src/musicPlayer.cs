@@ -13,8 +13,7 @@ using UnityEngine.SceneManagement;
 
         public bool hasSecondarySound;
     /// <summary>
-    /// Starts false and is only ever set to false again, so the fade-out in Update repeats every
-    /// frame while both flags are set.
+    /// Starts false and is set on the first external fade-out, so that fade-out runs only once.
     /// </summary>
     private bool externalTrigger_fs;
 
@@ -37,7 +36,7 @@ using UnityEngine.SceneManagement;
             speakerAnimator.SetBool("fadeIn", false);
             speakerAnimator.SetBool("fadeOut", true);
 
-            externalTrigger_fs = false;
+            externalTrigger_fs = true;
         }
     }
 

@@ -76,6 +76,16 @@ public class CreatureTests : EngineTest
             Assert.Equal(room == 1, alien.chasingplayer);
             Assert.Equal(room == 2, alien.idling);
         }
+        Host.Reset();
+        alienHost roamer = Creature(2);
+        (roamer.chasingidle, roamer.justStartedChasingIdling) = (true, true);
+        Host.Step();
+        Vector3 picked = roamer.alien.destination;
+        for (int i = 0; i < 10; i++)
+        {
+            Host.Step();
+            Assert.Equal(picked, roamer.alien.destination);
+        }
     }
 
     [Fact]

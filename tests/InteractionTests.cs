@@ -39,7 +39,10 @@ public class InteractionTests : EngineTest
         Host.Run(0.5f);
         PressEAt(door.button2);
         Assert.Equal(1, Count("door button speaker plays click once"));
-        Host.Run(1.6f);
+        Host.Run(0.4f);
+        PressEAt(door.button1);
+        Assert.Equal(-door.door1.transform.localPosition.y, door.door2.transform.localPosition.y, 5);
+        Host.Run(2.1f);
         Assert.Equal(0.0063f, door.door1.transform.localPosition.y, 5);
         Assert.Equal(-0.0063f, door.door2.transform.localPosition.y, 5);
         Assert.True(door.doors_open && !door.lineCastBlocker.activeSelf);

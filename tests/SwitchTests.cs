@@ -69,5 +69,17 @@ public class SwitchTests : EngineTest
         Host.Run(3);
         Assert.True(GameObject.Find("core door").GetComponent<doorManager>().doors_open);
         Assert.Equal(1, Count("core door speaker plays open"));
+
+        PlayerPrefs.SetInt("player entering first time", 1);
+        Host.Load("main");
+        for (int i = 1; i <= 4; i++)
+        {
+            Switch(i).enabled = false;
+        }
+        Host.Step();
+        Host.Load("main");
+        Host.Run(0.5f);
+        Assert.True(Switch(1).switchUp && Switch(4).switchUp);
+        Assert.Equal(1, Count("core door speaker plays open"));
     }
 }

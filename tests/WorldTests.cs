@@ -144,6 +144,11 @@ public class WorldTests : EngineTest
         Assert.True(fader.GetBool("fadeIn") && !fader.GetBool("fadeOut") && !lineIn.gameObject.activeSelf);
         WalkTo(player, 20, 0);
         Assert.True(fader.GetBool("fadeOut") && !fader.GetBool("fadeIn") && lineOut.gameObject.activeSelf);
+        lineOut.externalTriggered = true;
+        Host.Step();
+        lineIn.gameObject.SetActive(true);
+        WalkTo(player, 10, 0);
+        Assert.True(fader.GetBool("fadeIn"));
 
         foreach (int level in new[] { 1, 2 })
         {
@@ -153,6 +158,7 @@ public class WorldTests : EngineTest
             source.AddComponent<firstAudioEnabler>();
             Host.Step();
             Assert.Equal(level == 1, source.GetComponent<AudioSource>().playOnAwake);
+            Assert.Equal(level == 1, source.GetComponent<AudioSource>().isPlaying);
         }
     }
 
